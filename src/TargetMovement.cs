@@ -65,9 +65,8 @@ public class TargetMovement : MonoBehaviour
         {
             if (targetIndex < targetPosition.Length)
             {
-                // A waypoint within 1 unit counts as reached. An index past the end is clamped
-                // back to the last waypoint on the next step.
-                if (Vector3.Distance(this.transform.position, targetPosition[targetIndex].position) <= 1)
+                // A waypoint within 1 unit counts as reached; the last one is kept as the target.
+                if (Vector3.Distance(this.transform.position, targetPosition[targetIndex].position) <= 1 && targetIndex < targetPosition.Length - 1)
                 {
                     targetIndex++;
                 }
