@@ -49,7 +49,7 @@ public static class Program
             else Console.WriteLine("commands: wait SECONDS, key NAME, click BUTTON, tap X Y, drag X Y DX DY, gui NAME");
             if (!Engine.quit) Show();
         }
-        if (Engine.quit) Console.WriteLine("the game quit");
+        if (Engine.quit) Console.WriteLine("the game quit, sleepTimeout " + Screen.sleepTimeout);
     }
 
     static void Wait(float seconds)
@@ -57,7 +57,7 @@ public static class Program
         for (int i = 0; i < Math.Round(seconds / 0.02f) && !Engine.quit; i++) Engine.Frame();
     }
 
-    /// <summary>Holds a key, button or the pointer for two frames, down in the first; the pointer moves by dx, dy in the second.</summary>
+    /// <summary>Holds a key, button or the pointer for two frames, down in the first, and lets go in a third; the pointer moves by dx, dy in the second.</summary>
     static void Press(string key, float dx = 0, float dy = 0)
     {
         Input.held.Add(key);
@@ -67,6 +67,7 @@ public static class Program
         Input.mousePosition += new Vector3(dx, dy, 0);
         Engine.Frame();
         Input.held.Clear();
+        Engine.Frame();
     }
 
     static void Show()

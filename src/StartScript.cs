@@ -21,13 +21,13 @@ public class StartScript : MonoBehaviour
     {
         // -1 is Unity's never-sleep value, so the screen stays on while the menu is open.
         Screen.sleepTimeout = -1;
-        soundwas = Dearsound;
         if (PlayerPrefs.HasKey(UIEvents.soundKey))
         {
             // The flag is stored as bool.ToString(), so only the exact text "True" restores sound;
             // any other stored value mutes.
             Dearsound = PlayerPrefs.GetString(UIEvents.soundKey) == "True" ? true : false;
         }
+        soundwas = Dearsound;
         if (!Dearsound)
         {
             print("muting");
