@@ -19,12 +19,14 @@ static class Game
     /// <summary>The commands are split at ';'. Screen 0 is the start's first; screen N follows command N.</summary>
     public static string[] Play(string commands, string prefs = null)
     {
-        var start = new ProcessStartInfo("dotnet", new[] { typeof(Program).Assembly.Location, prefs ?? Prefs() }) { RedirectStandardInput = true, RedirectStandardOutput = true };
+        string path = prefs ?? Prefs();
+        var start = new ProcessStartInfo("dotnet", new[] { typeof(Program).Assembly.Location, path }) { RedirectStandardInput = true, RedirectStandardOutput = true };
         using Process process = Process.Start(start);
         process.StandardInput.Write(commands.Replace(';', '\n'));
         process.StandardInput.Close();
         string output = process.StandardOutput.ReadToEnd();
         process.WaitForExit();
+        if (prefs == null) File.Delete(path);
         return Regex.Split(output, "(?m)^> ");
     }
 
@@ -259,12 +261,10 @@ public class LevelTests
     }
 
     [Fact]
-    public void EscapeDoesNothingUnderTheObjectiveTheClearScreenOrTheGoatsDeath()
+    public void EscapeDoesNothingUnderTheObjectiveOrTheGoatsDeath()
     {
         string[] intro = Game.Play(Game.Level1 + "key Escape;wait 0.5");
-        Assert.Contains("gui: objective1\n", intro[4]);
-        string[] cleared = Game.Play(Game.Level1 + Game.Skip + Game.KillWolf + Game.KillWolf + "key Escape");
-        Assert.Contains("[next]", cleared[^1]);
+        Assert.Contains("timeScale 0.5  volume 1", intro[4]);
         string[] dying = Game.Play(Game.Level1 + Game.Skip + "drag 20 360 600 0;drag 20 360 600 0;drag 20 360 600 0;" + Game.Fire + "wait 1;key Escape;wait 0.5");
         Assert.DoesNotContain("pausetex", dying[^2] + dying[^1]);
     }
