@@ -8,6 +8,8 @@ using Xunit;
 static class Game
 {
     public const string Level1 = "click PlayBtn;click BtnLevel1;", Skip = "tap 640 360;", Fire = "tap 1100 150;", KillWolf = "tap 1100 150;tap 1100 150;wait 3;";
+    /// <summary>Three drags of 60 degrees turn the view to the goat behind it.</summary>
+    public const string TurnToGoat = "drag 20 360 600 0;drag 20 360 600 0;drag 20 360 600 0;";
 
     public static string Prefs(string lines = "")
     {
@@ -219,7 +221,7 @@ public class LevelTests
     [Fact]
     public void ShootingTheGoatKillsItAndTheGameIsOverAfterTwoAndAHalfSeconds()
     {
-        string[] s = Game.Play(Game.Level1 + Game.Skip + "drag 20 360 600 0;drag 20 360 600 0;drag 20 360 600 0;" + Game.Fire + "wait 2;wait 1;gui levels");
+        string[] s = Game.Play(Game.Level1 + Game.Skip + Game.TurnToGoat + Game.Fire + "wait 2;wait 1;gui levels");
         Assert.Contains("180.0 right 0.0 up, zoom", s[6]);
         Assert.Equal("death", Game.Clips(new[] { s[8] }, "goat"));
         Assert.DoesNotContain("GameOver", s[8]);
@@ -265,7 +267,7 @@ public class LevelTests
     {
         string[] intro = Game.Play(Game.Level1 + "key Escape;wait 0.5");
         Assert.Contains("timeScale 0.5  volume 1", intro[4]);
-        string[] dying = Game.Play(Game.Level1 + Game.Skip + "drag 20 360 600 0;drag 20 360 600 0;drag 20 360 600 0;" + Game.Fire + "wait 1;key Escape;wait 0.5");
+        string[] dying = Game.Play(Game.Level1 + Game.Skip + Game.TurnToGoat + Game.Fire + "wait 1;key Escape;wait 0.5");
         Assert.DoesNotContain("pausetex", dying[^2] + dying[^1]);
     }
 
