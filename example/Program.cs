@@ -89,7 +89,9 @@ public static class Program
         foreach (GameObject g in live.Where(g => g.GetComponent<Animation>()))
         {
             Vector3 d = g.transform.position - view.transform.position;
-            Console.WriteLine("{0}: {1:F1} right {2:F1} up, {3:F1} m, {4}", g.name, (Yaw(d) - Yaw(aim) + 540) % 360 - 180, Pitch(d) - Pitch(aim), d.magnitude, g.GetComponent<Animation>().playing);
+            AudioSource sound = g.GetComponent<AudioSource>();
+            Console.WriteLine("{0}: {1:F1} right {2:F1} up, {3:F1} m, {4}{5}", g.name, (Yaw(d) - Yaw(aim) + 540) % 360 - 180, Pitch(d) - Pitch(aim), d.magnitude,
+                sound.isPlaying ? "sound " + sound.clip.name + ", " : "", g.GetComponent<Animation>().playing);
         }
     }
 

@@ -94,9 +94,9 @@ public class AttackerMovement : MonoBehaviour
     void FixedUpdate()
     {
         // AnimateWolf also sets amIActive, so pausing activates a wolf that is still roaring.
-        if (pauseGame.p) //if pause: freeze wolf animation
+        if (pauseGame.p) //if pause: freeze wolf animation; a shot wolf keeps its hit or death clip
         {
-            AnimateWolf();
+            if (!WolfFire) AnimateWolf();
             return;
         }
 
@@ -187,7 +187,7 @@ public class AttackerMovement : MonoBehaviour
         amIActive = false;
 
         // With healthCount 1 the first hit kills. A surviving wolf plays getHit and returns to
-        // idle after 2 s.
+        // idle after 2 s; a dying wolf takes no more reward.
         healthCount--;
         if (healthCount > 0)
         {
@@ -197,10 +197,11 @@ public class AttackerMovement : MonoBehaviour
             animation[animation_getHit.name].speed = 0.3f;
             Invoke("AnimateWolf", 2f);
         }
-        else
+        else if (healthCount == 0)
         {
             audio.clip = deathSound;
             audio.Play();
+            CancelInvoke("AnimateWolf");
             Invoke("WolfDeath", 2.4f);
             animation.Play(animation_death.name, PlayMode.StopAll); ;
             animation[animation_death.name].speed = 0.5f;
@@ -289,6 +290,7 @@ public class AttackerMovement : MonoBehaviour
                 Time.timeScale = 1;
                 DistanceCount = 0;
                 cash = 0;
+                score = 0;
                 FinishGame = false;
             }
         }

@@ -85,9 +85,9 @@ public class TargetMovement : MonoBehaviour
 
             if (Distance_Count <= runDistance)
             {
-                // The run sound only restarts while a clip is already playing. Its pitch follows
-                // the time scale, with a floor of 0.5.
-                if (audio.isPlaying)
+                // The run sound starts when no clip is playing, so it is not restarted every step.
+                // Its pitch follows the time scale, with a floor of 0.5.
+                if (!audio.isPlaying)
                 {
                     audio.clip = runSound;
                     audio.Play();

@@ -173,21 +173,26 @@ public class LevelTests
     {
         string[] s = Game.Play(Game.Level1 + Game.Skip + string.Concat(Enumerable.Repeat("wait 2;", 30)));
         Assert.Equal("idle walk run death", Game.Clips(s, "goat"));
+        Assert.Contains(s, screen => screen.Contains(" m, sound runSound, run\n"));
         Assert.DoesNotContain("Exception", string.Concat(s));
         Assert.Contains(s, screen => screen.Contains("cameras: FPSCamera attackCam\n"));
         Assert.Contains("gui: texture GameOver [levels] [replay]\n", s[^1]);
     }
 
     [Fact]
-    public void AWolfSurvivesOneHitAndTheSecondKillsItForItsReward()
+    public void AWolfSurvivesOneHitAndTheSecondKillsItForItsRewardOnce()
     {
-        string[] s = Game.Play(Game.Level1 + Game.Skip + Game.Fire + "wait 0.5;" + Game.Fire + "wait 0.5;wait 3");
+        string[] s = Game.Play(Game.Level1 + Game.Skip + Game.Fire + "wait 0.5;" + Game.Fire + "wait 0.5;" + Game.Fire + "wait 1.6;wait 3");
         Assert.Contains("hit sound at", s[5]);
         Assert.Equal("getHit", Game.Clips(new[] { s[5] }, "wolf1"));
         Assert.Contains("label Score: 0\n", s[5]);
         Assert.Equal("death", Game.Clips(new[] { s[7] }, "wolf1"));
         Assert.Contains("label Score: 50\n", s[7]);
-        Assert.DoesNotContain("wolf1:", s[8]);
+        // The third shot hits the dying wolf, past the time the first hit's getHit would end.
+        Assert.Contains("hit sound at", s[9]);
+        Assert.Equal("death", Game.Clips(new[] { s[9] }, "wolf1"));
+        Assert.Contains("label Score: 50\n", s[9]);
+        Assert.DoesNotContain("wolf1:", s[10]);
     }
 
     [Fact]
@@ -195,13 +200,16 @@ public class LevelTests
     {
         string prefs = Game.Prefs();
         int[] wolves = { 2, 4, 4, 6, 6, 8 };
-        string[] s = Game.Play(Game.Level1 + string.Join("gui next;", wolves.Select(n => Game.Skip + string.Concat(Enumerable.Repeat(Game.KillWolf, n)))) + "wait 1", prefs);
+        string[] s = Game.Play(Game.Level1 + string.Join("gui next;", wolves.Select(n => Game.Skip + string.Concat(Enumerable.Repeat(Game.KillWolf, n)))) + "wait 1;gui levels;click PlayBtn;click BtnLevel1", prefs);
         string cleared = s[3 + 3 * 2];
         Assert.Contains("timeScale 0  volume 0", cleared);
         Assert.Contains("gui: texture clearLevel [restart] [menu] [next]\n", cleared);
         Assert.Contains("scene 2 ", s[4 + 3 * 2]);
         Assert.Contains("label Score: 100\n", s[4 + 3 * 2]);
-        Assert.Contains(" Mission [replay] [levels]\n", s[^1]);
+        Assert.Contains(" Mission [replay] [levels]\n", s[^4]);
+        // A level chosen after the finish starts from its own saved score, not the last level's.
+        Assert.Contains("scene 1 ", s[^1]);
+        Assert.Contains("label Score: 0\n", s[^1]);
         Assert.Equal(new[] { "levelcash1\t100", "Mission1\tTrue", "levelcash2\t300", "Mission2\tTrue", "levelcash3\t500", "Mission3\tTrue",
             "levelcash4\t800", "Mission4\tTrue", "levelcash5\t1100", "Mission5\tTrue", "levelcash6\t1500" }, File.ReadAllLines(prefs).Skip(1));
     }
