@@ -19,8 +19,8 @@ public class StartScript : MonoBehaviour
     public static bool Dearsound = true;
     void Start()
     {
-        // -1 is Unity's never-sleep value, so the screen stays on while the menu is open.
-        Screen.sleepTimeout = -1;
+        // The screen stays on while the menu is open.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         if (PlayerPrefs.HasKey(UIEvents.soundKey))
         {
             // The flag is stored as bool.ToString(), so only the exact text "True" restores sound;
