@@ -144,7 +144,6 @@ public class TargetMovement : MonoBehaviour
         {
 
             ContactPoint contact = collision.contacts[0];
-            Quaternion rotation = Quaternion.FromToRotation(Vector3.up, contact.normal);
 
             GameObject contactHole = (GameObject)Instantiate(blood, contact.point, collision.gameObject.transform.rotation);
             // Blood effects are removed after 5 s.
@@ -160,7 +159,6 @@ public class TargetMovement : MonoBehaviour
         {
 
             ContactPoint contact = collision.contacts[0];
-            Quaternion rotation = Quaternion.FromToRotation(Vector3.up, contact.normal);
 
             GameObject contactHole = (GameObject)Instantiate(blood, contact.point, collision.gameObject.transform.rotation);
             Destroy(contactHole, 5f);
@@ -173,7 +171,6 @@ public class TargetMovement : MonoBehaviour
         {
 
             ContactPoint contact = collision.contacts[0];
-            Quaternion rotation = Quaternion.FromToRotation(Vector3.up, contact.normal);
 
             GameObject contactHole = (GameObject)Instantiate(blood, contact.point, collision.gameObject.transform.rotation);
             Destroy(contactHole, 5f);
