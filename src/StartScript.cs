@@ -25,7 +25,7 @@ public class StartScript : MonoBehaviour
         {
             // The flag is stored as bool.ToString(), so only the exact text "True" restores sound;
             // any other stored value mutes.
-            Dearsound = PlayerPrefs.GetString(UIEvents.soundKey) == "True" ? true : false;
+            Dearsound = PlayerPrefs.GetString(UIEvents.soundKey) == "True";
         }
         soundwas = Dearsound;
         if (!Dearsound)

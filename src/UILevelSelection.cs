@@ -18,7 +18,7 @@ public class UILevelSelection : MonoBehaviour {
         {
             if (PlayerPrefs.HasKey(missionKey + (i + 1)))
             {
-                bool b = PlayerPrefs.GetString(missionKey + (i + 1)) == "True" ? true : false;
+                bool b = PlayerPrefs.GetString(missionKey + (i + 1)) == "True";
                 levelActive[i].SetActive(b);
                 levelLocked[i].SetActive(!b);
             }
