@@ -203,7 +203,7 @@ public class AttackerMovement : MonoBehaviour
             audio.Play();
             CancelInvoke("AnimateWolf");
             Invoke("WolfDeath", 2.4f);
-            animation.Play(animation_death.name, PlayMode.StopAll); ;
+            animation.Play(animation_death.name, PlayMode.StopAll);
             animation[animation_death.name].speed = 0.5f;
 
             // The reward counts at once, but over() checks the level target only when WolfDeath

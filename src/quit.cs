@@ -15,7 +15,7 @@ public class quit : MonoBehaviour {
 	void NoBtn_Click ()
 	{
 		// Closing the quit dialog reapplies the saved sound setting.
-		startScript. ToggleQuit ()				;
+		startScript.ToggleQuit ();
 		
 		if(!StartScript.Dearsound ){
 			print("muting");
