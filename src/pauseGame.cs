@@ -24,7 +24,7 @@ public class pauseGame : MonoBehaviour {
 	public Texture[] Objectives;
 	public static bool loading;
 	public GameObject pauseBtn;
-	bool Adsmanager=false;
+	bool interstitialShown=false;
 
 
 	// Use this for initialization
@@ -45,17 +45,17 @@ public class pauseGame : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// Ads show whenever any menu is up; the Adsmanager flag limits the interstitial to once
-		// per menu opening and is cleared when play resumes.
+		// Ads show whenever any menu is up; interstitialShown limits the interstitial to once per
+		// menu opening and is cleared when play resumes.
 		if (!AttackerMovement.level_b || p || TargetMovement.WolfAttack) {
 			AdsManager.ShowBanner ();
 			AdsManager.showAdmobInsterstitial = true;
-			if (!Adsmanager && AdsManager.showAdmobInsterstitial) {
+			if (!interstitialShown && AdsManager.showAdmobInsterstitial) {
 				AdsManager.ShowAdmobInterstitial ();
-				Adsmanager = true;
+				interstitialShown = true;
 			}
 		} else {
-			Adsmanager = false;
+			interstitialShown = false;
 			AdsManager.showAdmobInsterstitial = false;
 			AdsManager.HideBanner();
 		}
